@@ -5,6 +5,6 @@ namespace BusInfoService.Engine
 		/// <summary>
 		/// Jet OLE DB connection to the Access routes database that BuildRoutesData opens.
 		/// </summary>
-		public const string ConnectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\MivoDex\Projects\BusInfoService\Routes.mdb";
+		public static string ConnectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\MivoDex\Projects\BusInfoService\Routes.mdb";
 	}
 }

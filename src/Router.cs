@@ -14,6 +14,15 @@ namespace BusInfoService.Engine
 		{
 		}
 
+		/// <summary>
+		/// Registers the code pages, windows-874 among them, that Save writes and
+		/// BuildRoutesData(Stream) reads.
+		/// </summary>
+		static Router()
+		{
+			Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		}
+
 		public static void Save(RoutesDataSet routesDataSet, string filename)
 		{
 			WriteXmlToFile(routesDataSet, filename);
