@@ -65,7 +65,7 @@ namespace BusInfoService.Engine.Tests
 			Assert.Equal(8.5m, Router.Carfare(1, 5, routesDataSet));
 			Assert.Equal("10:1-3=11 20:3-4=5", Legs(Router.Journeys(1, 4, routesDataSet)[0]));
 
-			Configuration.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file;
+			// The setting still names the file, which is now gone.
 			Assert.ThrowsAny<Exception>(() => Router.BuildRoutesData());
 			Assert.False(File.Exists(file));
 		}
