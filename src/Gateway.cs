@@ -22,15 +22,6 @@ namespace BusInfoService.Engine
 			adapter.SelectCommand = new OleDbCommand();
 			adapter.SelectCommand.Connection = connection;
 
-			adapter.InsertCommand = new OleDbCommand();
-			adapter.InsertCommand.Connection = connection;
-
-			adapter.UpdateCommand = new OleDbCommand();
-			adapter.UpdateCommand.Connection = connection;
-
-			adapter.DeleteCommand = new OleDbCommand();
-			adapter.DeleteCommand.Connection = connection;
-
 			// The command builder fills in insert, update and delete SQL from the select command,
 			// so those commands follow whatever the select last ran.
 			builder = new OleDbCommandBuilder(adapter);

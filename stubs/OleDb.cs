@@ -118,9 +118,6 @@ namespace System.Data.OleDb
 	public class OleDbDataAdapter : DataAdapter
 	{
 		private OleDbCommand selectCommand;
-		private OleDbCommand insertCommand;
-		private OleDbCommand updateCommand;
-		private OleDbCommand deleteCommand;
 
 		public OleDbCommand SelectCommand
 		{
@@ -132,45 +129,6 @@ namespace System.Data.OleDb
 			set
 			{
 				selectCommand = value;
-			}
-		}
-
-		public OleDbCommand InsertCommand
-		{
-			get
-			{
-				return insertCommand;
-			}
-
-			set
-			{
-				insertCommand = value;
-			}
-		}
-
-		public OleDbCommand UpdateCommand
-		{
-			get
-			{
-				return updateCommand;
-			}
-
-			set
-			{
-				updateCommand = value;
-			}
-		}
-
-		public OleDbCommand DeleteCommand
-		{
-			get
-			{
-				return deleteCommand;
-			}
-
-			set
-			{
-				deleteCommand = value;
 			}
 		}
 
