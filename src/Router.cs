@@ -272,6 +272,10 @@ namespace BusInfoService.Engine
                         if (!middleBusStop.Station.IsInterchange)
                             continue; // interchange station only
 
+                        // A one-way route is not ridden backward to reach the interchange.
+                        if (Router.Travel(startRoute.RouteNo, startStation, middleBusStop.StationNo, routesDataSet).Length == 0)
+                            continue;
+
                         // Only the first route found from the interchange to the destination is
                         // used for the second leg.
                         RoutesDataSet.Route[] destinationRoutes = Router.GetRoutes(middleBusStop.StationNo, destinationStation, routesDataSet);
@@ -304,6 +308,10 @@ namespace BusInfoService.Engine
                                 foreach (RoutesDataSet.BusStop destinationBusStop in middleRoute.GetBusStops())
                                 {
                                     if (startStation == destinationBusStop.StationNo)
+                                        continue;
+
+                                    // Nor backward to the second interchange.
+                                    if (Router.Travel(middleRoute.RouteNo, middleBusStop.StationNo, destinationBusStop.StationNo, routesDataSet).Length == 0)
                                         continue;
 
                                     // The table is keyed by the second interchange station, so the

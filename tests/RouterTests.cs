@@ -140,6 +140,9 @@ namespace BusInfoService.Engine.Tests
 			Assert.Equal(3, oneChange.InterchangeStation);
 			Assert.Equal("10:1-3=11 20:3-4=5", Legs(oneChange));
 			Assert.Equal("10:1-3=11 20:3-5=9 30:5-6=4", Legs(Assert.Single(Router.Journeys(1, 6, routesDataSet))));
+			// Route 20 runs one way, so it is not ridden back from 5 to 3 on the first or second leg.
+			Assert.Empty(Router.Journeys(5, 1, routesDataSet));
+			Assert.Empty(Router.Journeys(6, 4, routesDataSet));
 		}
 
 		[Fact]
