@@ -93,8 +93,8 @@ namespace BusInfoService.Engine
 				StationsGateway stationsGateway = new StationsGateway(connection);
 				stationsGateway.GetList(routesDataSet);
 
-				BusTypesGateway busTypsGateway = new BusTypesGateway(connection);
-				busTypsGateway.GetList(routesDataSet);
+				BusTypesGateway busTypesGateway = new BusTypesGateway(connection);
+				busTypesGateway.GetList(routesDataSet);
 
 				CarfareRatesGateway carfareRatesGateway = new CarfareRatesGateway(connection);
 				carfareRatesGateway.GetList(routesDataSet);
@@ -188,7 +188,7 @@ namespace BusInfoService.Engine
 		/// </summary>
 		public static RoutesDataSet.BusStop[] Travel(int routeNo, int startStation, int destinationStation, RoutesDataSet routesDataSet)
 		{
-			ArrayList bustops = new ArrayList();
+			ArrayList busStops = new ArrayList();
 
 			RoutesDataSet.BusStop[] startBusStops = routesDataSet.BusStops.Select(string.Format(System.Globalization.CultureInfo.InvariantCulture, "RouteNo={0} and StationNo={1}", routeNo, startStation), "Point ASC") as RoutesDataSet.BusStop[];
 			if (startBusStops.Length == 0)
@@ -212,12 +212,12 @@ namespace BusInfoService.Engine
 				routeBusStops = new RoutesDataSet.BusStop[0];
 			
 			foreach (RoutesDataSet.BusStop busStop in routeBusStops)
-				bustops.Add(busStop);
+				busStops.Add(busStop);
 
-			if (bustops.Count == 0)
+			if (busStops.Count == 0)
 				return new RoutesDataSet.BusStop[0];
 			else
-				return (RoutesDataSet.BusStop[])bustops.ToArray(routesDataSet.BusStops.NewBusStop().GetType());
+				return (RoutesDataSet.BusStop[])busStops.ToArray(routesDataSet.BusStops.NewBusStop().GetType());
 		}
 
 		/// <summary>
