@@ -158,7 +158,7 @@ namespace BusInfoService.Engine
 			if (routes.Count == 0)
 				return new RoutesDataSet.Route[0];
 			else
-				return (RoutesDataSet.Route[])routes.ToArray(routesDataSet.Routes.NewRoute().GetType());
+				return (RoutesDataSet.Route[])routes.ToArray(typeof(RoutesDataSet.Route));
 		}
 
 		/// <summary>
@@ -179,7 +179,7 @@ namespace BusInfoService.Engine
 			if (routes.Count == 0)
 				return new RoutesDataSet.Route[0];
 			else
-				return (RoutesDataSet.Route[])routes.ToArray(routesDataSet.Routes.NewRoute().GetType());
+				return (RoutesDataSet.Route[])routes.ToArray(typeof(RoutesDataSet.Route));
 		}
 
 		/// <summary>
@@ -217,7 +217,7 @@ namespace BusInfoService.Engine
 			if (busStops.Count == 0)
 				return new RoutesDataSet.BusStop[0];
 			else
-				return (RoutesDataSet.BusStop[])busStops.ToArray(routesDataSet.BusStops.NewBusStop().GetType());
+				return (RoutesDataSet.BusStop[])busStops.ToArray(typeof(RoutesDataSet.BusStop));
 		}
 
 		/// <summary>
@@ -364,10 +364,10 @@ namespace BusInfoService.Engine
                     if (journeys.Count == 0)
                         return new Traveller[0];
                     else
-                        return (Traveller[])journeys.ToArray(new Traveller().GetType());               
+                        return (Traveller[])journeys.ToArray(typeof(Traveller));               
                 }
                 else
-                    return (Traveller[])journeys.ToArray(new Traveller().GetType());
+                    return (Traveller[])journeys.ToArray(typeof(Traveller));
             }
             else // in same routes
             {
@@ -390,7 +390,7 @@ namespace BusInfoService.Engine
                 if (journeys.Count == 0)
                     return new Traveller[0];
                 else
-                    return (Traveller[])journeys.ToArray(new Traveller().GetType());
+                    return (Traveller[])journeys.ToArray(typeof(Traveller));
             }
 		}
 
@@ -436,7 +436,7 @@ namespace BusInfoService.Engine
 				if (journeys.Count == 0)
 					return new Traveller[0];
 				else
-					return (Traveller[])journeys.ToArray(new Traveller().GetType());
+					return (Traveller[])journeys.ToArray(typeof(Traveller));
 			}
 		}
 
@@ -477,7 +477,7 @@ namespace BusInfoService.Engine
 				if (journeys.Count == 0)
 					return new Traveller[0];
 				else
-					return (Traveller[])journeys.ToArray(new Traveller().GetType());
+					return (Traveller[])journeys.ToArray(typeof(Traveller));
 			}
 		}
 
@@ -518,7 +518,7 @@ namespace BusInfoService.Engine
 			if (journeys.Count == 0)
 				return new Traveller[0];
 			else
-				return (Traveller[])journeys.ToArray(new Traveller().GetType());
+				return (Traveller[])journeys.ToArray(typeof(Traveller));
 		}
 
 		/// <summary>

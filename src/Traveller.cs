@@ -56,7 +56,7 @@ namespace BusInfoService.Engine {
 		public Travelog[] Travelogs {
 			// Copies the legs into a new array each call, so changing the array leaves the stored
 			// list untouched.
-			get { return(Travelog[]) _travelogs.ToArray(new Travelog(0,0,0,0).GetType()); }
+			get { return(Travelog[]) _travelogs.ToArray(typeof(Travelog)); }
 		}
 
 		/// <summary>
