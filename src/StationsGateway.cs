@@ -1,4 +1,3 @@
-using System.Resources;
 using System.Data;
 using System.Data.OleDb;
 
