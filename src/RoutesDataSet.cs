@@ -79,11 +79,6 @@ namespace BusInfoService.Engine
 				Columns.Add("DisplayOrder", typeof(int));
 			}
 
-			public Route NewRoute()
-			{
-				return (Route)NewRow();
-			}
-
 			protected override Type GetRowType()
 			{
 				return typeof(Route);
@@ -103,11 +98,6 @@ namespace BusInfoService.Engine
 				Columns.Add("StationNo", typeof(int));
 				Columns.Add("Point", typeof(int));
 				Columns.Add("Distance", typeof(int));
-			}
-
-			public BusStop NewBusStop()
-			{
-				return (BusStop)NewRow();
 			}
 
 			protected override Type GetRowType()
